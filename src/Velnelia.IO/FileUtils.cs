@@ -267,9 +267,9 @@ namespace Velnelia.IO
 			builder.Append(PathUtils.DoubleQuotString("%1"));
 			// ----HKEY_CLASSES_ROOT----
 			// 拡張子情報
-			RegistryKey tekstSubKey = Registry.ClassesRoot.CreateSubKey(extension);
-			tekstSubKey.SetValue("", fileType);
-			tekstSubKey.Close();
+			RegistryKey extensionSubKey = Registry.ClassesRoot.CreateSubKey(extension);
+			extensionSubKey.SetValue("", fileType);
+			extensionSubKey.Close();
 
 			// ファイルタイプ情報（拡張子に対応するファイルタイプ名）
 			RegistryKey filetypeSubKey = Registry.ClassesRoot.CreateSubKey(fileType);
