@@ -178,9 +178,7 @@ namespace Velnelia.IO
 				attributes = attributes - Convert.ToUInt32(FileAttributes.System);
 			}
 
-			FileAttributes attributez = (FileAttributes)attributes;
-
-			File.SetAttributes(path, attributez); // 変更したfileAttributeを設定
+			File.SetAttributes(path, (FileAttributes)attributes); // 変更したfileAttributeを設定
 		}
 
 		/// <summary>
